@@ -79,14 +79,14 @@ public class DownloadQuizAssetBundle : MonoBehaviour
 			}
 			if (QuizLocalData.Instance != null)
 			{
-				global::UnityEngine.Object.Destroy(QuizLocalData.Instance.gameObject);
+				Destroy(QuizLocalData.Instance.gameObject);
 				GC.Collect();
 			}
 			GameManager.Instance.playedQuiz.Clear();
 			AssetBundle bundle = www.assetBundle;
 			AssetBundleRequest request = bundle.LoadAssetAsync("QuizLocalData", typeof(GameObject));
 			yield return request;
-			global::UnityEngine.Object.Instantiate(request.asset);
+			Instantiate(request.asset);
 			bundle.Unload(false);
 			this.isLatestVersion = true;
 			yield return null;

@@ -12,15 +12,15 @@ public class ModShadowNumber : MonoBehaviour
 
         // Disabling first makes this a one-shot pass: numbering runs once, then Update stops.
         enabled = false;
-		var label = GetComponentsInChildren<UILabel> () as UILabel[];
+		var labels = GetComponentsInChildren<UILabel> ();
 
         int rankNo = 1;
-        foreach(var _label in label)
+        foreach(var label in labels)
         {
-            if(_label.name.Contains("Shadow"))
+            if(label.name.Contains("Shadow"))
             {
                 // Ranks count only labels named with Shadow, starting at 1 in child order.
-                _label.text = rankNo.ToString();
+                label.text = rankNo.ToString();
                 rankNo++;
             }
         }
