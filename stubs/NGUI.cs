@@ -18,10 +18,10 @@ public class UILabel : MonoBehaviour {
 	public int width = 200;
 	public int fontSize = 20;
 
-	// Each character is half the font size wide.
+	// Each character, with its marks, is half the font size wide.
 	public string Wrap(string value){
 		int perLine = Math.Max(1, width * 2 / fontSize);
-		return Regex.Replace(value, ".{" + perLine + "}(?=.)", "$0\n");
+		return Regex.Replace(value, "(\\P{M}\\p{M}*){" + perLine + "}(?=.)", "$0\n");
 	}
 }
 
